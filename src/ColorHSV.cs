@@ -4,7 +4,7 @@ using UnityEngine;
 /// Hue is in degrees [0, 360). Hue is -1 and saturation 0 for black or grey. Alpha is set only
 /// through randomize.
 /// </summary>
-public class ColorTool {
+public class ColorHSV {
 	
 	private float h,s,v,a;
 	
@@ -16,7 +16,15 @@ public class ColorTool {
 		this.a = a;
 	}
 	
-	public void ColorHSV(Color color)
+	/// <summary>
+	/// Hue in degrees, saturation and value in percent, as randomColor passes them; alpha 1.
+	/// </summary>
+	public ColorHSV(float h, float s, float v)
+	{
+		randomize(h, s / 100f, v / 100f, 1f);
+	}
+	
+	public ColorHSV(Color color)
 	{
 		float minColor = Mathf.Min(Mathf.Min(color.r, color.g), color.b);
 		float maxColor = Mathf.Max(Mathf.Max(color.r, color.g), color.b);
