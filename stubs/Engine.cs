@@ -160,6 +160,9 @@ namespace UnityEngine {
 
 		internal Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
+		/// <summary>The names from the root down, such as "P1Score/Stars/Star1".</summary>
+		internal string path { get { return parentTransform == null ? name : parentTransform.path + "/" + name; } }
+
 		/// <summary>The parent's position plus the local one: parents here neither turn nor scale.</summary>
 		public Vector3 position {
 			get { return parent == null ? localPosition : parent.position + localPosition; }

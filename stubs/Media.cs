@@ -47,7 +47,7 @@ namespace UnityEngine {
 
 	public class Animation : Component {
 		public void Play(string clip) {
-			Engine.Say(name + " plays " + clip);
+			Engine.Say(transform.path + " plays " + clip);
 		}
 
 		public void Stop() {
@@ -58,14 +58,14 @@ namespace UnityEngine {
 		public bool enableEmission = true;
 
 		public void Play() {
-			Engine.Say(name + " particles " + (enableEmission ? "burst" : "started, emitting none"));
+			Engine.Say(transform.path + " particles " + (enableEmission ? "burst" : "started, emitting none"));
 		}
 
 		public void Stop() {
 		}
 
 		public void Clear() {
-			Engine.Say(name + " particles cleared");
+			Engine.Say(transform.path + " particles cleared");
 		}
 	}
 

@@ -12,6 +12,6 @@ public class tk2dTextMesh : MonoBehaviour {
 	public string text = "";
 
 	public void Commit() {
-		Engine.Say(name + " shows \"" + text + "\"");
+		Engine.Say(transform.path + " shows \"" + text + "\"");
 	}
 }
