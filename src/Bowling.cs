@@ -18,5 +18,12 @@ public class Bowling : MonoBehaviour {
 
 	void OnCollisionEnter(Collision col)
 	{
+		// Like Tennis: the squared impact, clamped to 300, gives a volume up to 0.667.
+		float s = Mathf.Clamp(col.impactForceSum.sqrMagnitude, 0f, 300f);
+		s /= 300f;
+		if (!AudioManager.IsPlaying(21))
+		{
+			AudioManager.PlaySoundRandomPitchWithVolume(21, 0.1f, s / 1.5f);
+		}
 	}
 }

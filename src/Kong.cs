@@ -11,10 +11,14 @@ public class Kong : MonoBehaviour
 	public Boolean isKongregate;
 
 	/// <summary>
-	/// Ignores its arguments, so every stat report is a no-op.
+	/// Submits the stat to the portal once its API has loaded; before that a report sends nothing.
 	/// </summary>
 	public void report(String name, System.Int32 amount)
 	{
+		if (isKongregate)
+		{
+			Application.ExternalCall("kongregate.stats.submit", name, amount);
+		}
 	}
 
 	void OnKongregateAPILoaded()
@@ -22,7 +26,12 @@ public class Kong : MonoBehaviour
 		isKongregate = true;
 	}
 
+	/// <summary>
+	/// Asks the page, where it has the portal's support script, to load the API and answer this
+	/// object with OnKongregateAPILoaded.
+	/// </summary>
 	private void Awake()
 	{
+		Application.ExternalEval("if(typeof(kongregateUnitySupport) != 'undefined'){ kongregateUnitySupport.initAPI('" + gameObject.name + "', 'OnKongregateAPILoaded'); };");
 	}
 }

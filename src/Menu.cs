@@ -130,6 +130,8 @@ public class Menu : MonoBehaviour {
 		
 		gameContainers = new GameObject[9];
 		
+		Social.localUser.Authenticate(ProcessAuthentication);
+		
 		StartCoroutine(openMenu());
 	}
 	

@@ -1060,8 +1060,11 @@ public class Player : MonoBehaviour {
 			if(!Game.roundOver || (isP1 && Game.p1won || !isP1 && !Game.p1won)){
 	
 				if(isP1 || !Game.singleplayer){
+
+					pressed = false;
+					touchStuff();
 		
-					if(Input.GetKey(KeyCode.UpArrow) && isP1 || Input.GetKey(KeyCode.W) && !isP1){
+					if(Input.GetKey(KeyCode.UpArrow) && isP1 || Input.GetKey(KeyCode.W) && !isP1 || pressed){
 						pressed = true;
 						jump(false);
 					}else{

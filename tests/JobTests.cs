@@ -166,6 +166,45 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void TheSignInReportsTheStoredAchievementsAndGameCenterShowsThem() {
+		Play.Launch();
+		PlayerPrefs.SetInt("a1", 1);
+		PlayerPrefs.SetInt("a13", 1);
+		string output = Play.Launch(true);
+		Assert.Contains("signed in as the local player", output);
+		Assert.Contains("achievement ttt_a1 reported at 100%", output);
+		Assert.Contains("achievement ttt_a13 reported at 100%", output);
+		Assert.DoesNotContain("ttt_a2 ", output);
+		Assert.Matches("achievements shown: .*ttt_a13", Play.Run("send Main Camera openGameCenter"));
+	}
+
+	[Theory]
+	[InlineData("1", 200f, 600f, true)]
+	[InlineData("2", 1100f, 100f, true)]
+	[InlineData("2", 640f, 360f, false)]
+	public void ATouchOnOnesOwnButtonPushesLikeTheKey(string players, float x, float y, bool pushes) {
+		Play.Start(players);
+		string touch = "touch " + x + " " + y + " 0.1";
+		Play.Run(touch, "wait 0.8");
+		Assert.Equal(-65f, Play.Find("Guy1/LegHi1").GetComponent<HingeJoint>().limits.min);
+		Play.Run(touch);
+		Assert.Equal(pushes, Play.Find("Guy1/Hand1").rigidbody.velocity.x > 0f);
+		Assert.Equal(pushes, Play.Find("Guy1/LegHi1").GetComponent<HingeJoint>().limits.min == 40f);
+	}
+
+	[Fact]
+	public void OnceThePageLoadsThePortalApiAWinAgainstTheAiIsReported() {
+		string output = Play.Start("1");
+		Assert.Contains("web page eval if(typeof(kongregateUnitySupport) != 'undefined'){ kongregateUnitySupport.initAPI('Kong', 'OnKongregateAPILoaded'); };", output);
+		output = Play.Run("send Kong OnKongregateAPILoaded");
+		for (int i = 0; i < 5; i++) {
+			output += Play.Point("HitRight", "Guy2");
+		}
+		Assert.Contains("web page call kongregate.stats.submit(Wins, 1)", output);
+		Assert.Contains("web page call kongregate.stats.submit(FlawlessWins, 1)", output);
+	}
+
+	[Fact]
 	public void TheArenaTakesOnePaletteAndTheHudAndPropsFollowTheView() {
 		Play.Start("1");
 		Assert.Equal(Game.rColor + new Color(0.01f, 0.01f, 0f), Play.Find("Arena/BWall").GetComponent<tk2dSprite>().color);
@@ -196,6 +235,7 @@ public class JobTests {
 		Assert.Contains("sound lamp", Play.Run("hit Board Lamp"));
 		Play.Find("Container(Clone)/RandomTennis").SetActiveRecursively(true);
 		Assert.Contains("sound tennis", Play.Run("hit Tennis1 Board"));
+		Assert.Contains("sound bowl volume 0.22", Play.Run("hit Bowling Board"));
 		Assert.True(Play.Find("Tennis1/Sprite").transform.localRotation.z != 0f || Play.Find("Tennis2/Sprite").transform.localRotation.z != 0f);
 	}
 

@@ -35,8 +35,7 @@ public static class Play {
 
 	/// <summary>A launch and a one- or two-player match started, with both guys' first push made.</summary>
 	public static string Start(string players) {
-		Launch();
-		return Run("key Alpha" + players + " 0.1", "wait 0.2", "key UpArrow 0.1", "key W 0.1", "wait 0.6");
+		return Launch() + Run("key Alpha" + players + " 0.1", "wait 0.2", "key UpArrow 0.1", "key W 0.1", "wait 0.6");
 	}
 
 	/// <summary>A point: a guy's torso in a zone, then the 3.4 s until the next round.</summary>

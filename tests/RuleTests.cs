@@ -31,6 +31,7 @@ public class RuleTests {
 		Assert.Contains("analytics event \"Flawless against AI\"", output);
 		Assert.DoesNotContain("Back plays Back", output);
 		Assert.DoesNotContain("Congrats shows", output);
+		Assert.DoesNotContain("kongregate.stats.submit", output);
 		Assert.Equal(1, PlayerPrefs.GetInt("a13"));
 	}
 
