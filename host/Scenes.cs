@@ -97,7 +97,9 @@ public static class Scenes {
 			button.tag = side;
 			button.transform.localPosition = new Vector3(0f, -5f, 8f);
 			Sprite("Visual", button.transform);
-			Make("Col", button.transform, typeof(BoxCollider)).layer = 14;
+			GameObject col = Make("Col", button.transform, typeof(BoxCollider));
+			col.layer = 14;
+			col.GetComponent<BoxCollider>().size = new Vector3(23f, 30f, 3f);
 		}
 
 		Transform lightFloor = Make("LightFloor", null).transform;

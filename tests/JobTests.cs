@@ -193,6 +193,16 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void InTwoPlayerATouchOnTheLeftHalfReadiesAndPushesPlayerTwo() {
+		Play.Launch();
+		Play.Run("key Alpha2 0.1", "wait 0.5", "touch 80 360 0.1", "wait 0.8");
+		Assert.True(Game.p2ready);
+		Play.Run("key UpArrow 0.1", "touch 80 360 0.1", "wait 0.8", "touch 80 360 0.1");
+		Assert.True(Play.Find("Guy2/Hand1").rigidbody.velocity.x < 0f);
+		Assert.Equal(40f, Play.Find("Guy2/LegHi1").GetComponent<HingeJoint>().limits.min);
+	}
+
+	[Fact]
 	public void OnceThePageLoadsThePortalApiAWinAgainstTheAiIsReported() {
 		string output = Play.Start("1");
 		Assert.Contains("web page eval if(typeof(kongregateUnitySupport) != 'undefined'){ kongregateUnitySupport.initAPI('Kong', 'OnKongregateAPILoaded'); };", output);
