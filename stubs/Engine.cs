@@ -144,7 +144,7 @@ namespace UnityEngine {
 		public Transform parent {
 			get { return parentTransform; }
 			set {
-				if (parentTransform != null) {
+				if (!ReferenceEquals(parentTransform, null)) {
 					parentTransform.children.Remove(this);
 				} else {
 					Engine.roots.Remove(gameObject);
@@ -318,7 +318,7 @@ namespace UnityEngine {
 			o.destroyed = true;
 			GameObject g = o as GameObject;
 			Component c = o as Component;
-			if (g != null) {
+			if (!ReferenceEquals(g, null)) {
 				foreach (Component part in g.components) {
 					part.destroyed = true;
 				}
@@ -327,7 +327,7 @@ namespace UnityEngine {
 				}
 				g.transform.parent = null;
 				roots.Remove(g);
-			} else if (c != null) {
+			} else if (!ReferenceEquals(c, null)) {
 				c.gameObject.components.Remove(c);
 			}
 		}

@@ -86,6 +86,7 @@ public class JobTests {
 		Assert.False(rounds[0]);
 		Assert.Equal(1, Game.currentPrefab);
 		Assert.Same(rounds[1], Play.Find("Guy1").transform.parent.gameObject);
+		Assert.Same(Play.Find("Board").transform, Play.Get<Transform>(Play.Find("Main Camera").GetComponent<CameraFollow>(), "b"));
 	}
 
 	[Fact]
