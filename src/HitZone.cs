@@ -403,8 +403,8 @@ public class HitZone : MonoBehaviour
 		AudioManager.PlaySoundRandomPitchWithPitchDelayedVolume(29, -0.08f, 0.05f, 0.1f, 0.8f);
 		AudioManager.ampM2vol();
 		yield return new WaitForSeconds(1f);
-		// A 5 to 0 match, or tallies reset during the waits, never shows the back button here.
-		if (Game.p1wins == 0 || Game.p2wins == 0)
+		// Tallies reset during the waits never show the back button here.
+		if (Game.p1wins == 0 && Game.p2wins == 0)
 		{
 			yield break;
 		}

@@ -18,7 +18,7 @@ public class RuleTests {
 	}
 
 	[Fact]
-	public void AFlawlessFiveNilEndsTheMatchWithoutANextRoundOrBackButton() {
+	public void AFlawlessFiveNilEndsTheMatchWithoutANextRoundAndShowsTheBackButton() {
 		Play.Start("1");
 		string output = "";
 		for (int i = 0; i < 5; i++) {
@@ -29,7 +29,7 @@ public class RuleTests {
 		Assert.Equal(4, Game.currentPrefab);
 		Assert.Contains("Flawless plays Flawless", output);
 		Assert.Contains("analytics event \"Flawless against AI\"", output);
-		Assert.DoesNotContain("Back plays Back", output);
+		Assert.Contains("Back plays Back", output);
 		Assert.DoesNotContain("Congrats shows", output);
 		Assert.DoesNotContain("kongregate.stats.submit", output);
 		Assert.Equal(1, PlayerPrefs.GetInt("a13"));
