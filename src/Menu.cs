@@ -213,7 +213,9 @@ public class Menu : MonoBehaviour {
 			// cleared. Index 9 means all nine prepared rounds are used, so the menu reopens.
 			if(gameContainer == null){
 				if(Game.currentPrefab >= 9){
-					StartCoroutine(openMenu());
+					if(!Game.loading){
+						StartCoroutine(openMenu());
+					}
 				}else{
 					gameContainer = gameContainers[Game.currentPrefab];
 					gameContainer.SetActiveRecursively(true);

@@ -90,6 +90,17 @@ public class RuleTests {
 	}
 
 	[Fact]
+	public void OnceAllNineRoundsAreUsedTheMenuOpensOnce() {
+		Play.Start("2");
+		Game.p1wins = 4;
+		Game.p2wins = 4;
+		Game.currentPrefab = 8;
+		string output = Play.Run("send Main Camera destroyGame", "wait 0.5");
+		Assert.Single(output.Split('\n').Where(line => line.EndsWith("MenuItems plays ShowMenu")));
+		Assert.False(Game.gameOn);
+	}
+
+	[Fact]
 	public void ASecondOpenMenuButtonIsIgnoredWhileTheMenuLoads() {
 		Play.Start("1");
 		Play.Run("send Main Camera openMenuButton", "wait 0.5");
