@@ -973,7 +973,7 @@ public class Player : MonoBehaviour {
 
 					}
 
-					if(j.transform.name != "Head" && j.transform.name != "Foot1" && j.transform.name != "Foot2" && j.transform.name != "Hand1" && j.transform.name != "Hand2"){
+					if(j.transform.name != "Head" && j.transform.name != "Foot1" && j.transform.name != "Foot2" && j.transform.name != "Hand1" && j.transform.name != "Hand2" && j.transform.name != "ArmLo1" && j.transform.name != "ArmLo2" && j.transform.name != "LegLo1" && j.transform.name != "LegLo2"){
 						
 						float rand = 0f;
 						
