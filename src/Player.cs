@@ -1039,6 +1039,15 @@ public class Player : MonoBehaviour {
 
 	}
 
+	void Update () {
+
+		if(Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.M)){
+			if(isP1){
+				ms.openMenuButton();
+			}
+		}
+	}
+
 	void FixedUpdate () {
 
 		recoverStamina();
@@ -1047,12 +1056,6 @@ public class Player : MonoBehaviour {
 
 		revive();
 	
-		if(Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.M)){
-			if(isP1){
-				ms.openMenuButton();
-			}
-		}
-
 		if(!Game.slomo){
 
 			// Only the round winner keeps control after the round ends. The loser's legs go limp
