@@ -96,7 +96,7 @@ public class RuleTests {
 		Game.p2wins = 4;
 		Game.currentPrefab = 8;
 		string output = Play.Run("send Main Camera destroyGame", "wait 0.5");
-		Assert.Single(output.Split('\n').Where(line => line.EndsWith("MenuItems plays ShowMenu")));
+		Assert.Single(output.Split('\n'), line => line.EndsWith("MenuItems plays ShowMenu"));
 		Assert.False(Game.gameOn);
 	}
 
