@@ -1,7 +1,5 @@
-using System;
 using System.Collections;
 using UnityEngine;
-using Random = UnityEngine.Random;
 
 /// <summary>
 /// Trigger zone for one side of the arena or a line; the object's name decides which role it plays,
@@ -10,7 +8,7 @@ using Random = UnityEngine.Random;
 public class HitZone : MonoBehaviour
 {
 	private Transform t;
-	private Boolean isLeft;
+	private bool isLeft;
 	private Transform scores;
 	private Transform p1score;
 	private Transform p2score;
@@ -24,17 +22,17 @@ public class HitZone : MonoBehaviour
 	private ParticleSystem confettiF;
 	private Transform back;
 	private tk2dTextMesh st;
-	private Boolean isLine;
+	private bool isLine;
 	private Transform congrats;
 	private tk2dTextMesh congratsText;
 	private Transform flawless;
 	private Transform lightFloorR;
 	private Transform lightFloorL;
-	private Boolean flash1;
-	private Boolean flash2;
+	private bool flash1;
+	private bool flash2;
 	private Transform white;
 	private Kong kong;
-	private String[] allGrats;
+	private string[] allGrats;
 	private Menu ms;
 
 	void Start()
@@ -78,13 +76,13 @@ public class HitZone : MonoBehaviour
 		kong = ms.kong;
 		redscores.animation.Play("InstaHide");
 		bluescores.animation.Play("InstaHide");
-		allGrats = new String[]
+		allGrats = new string[]
 		{
 			"Awesome!", "Very Nice!", "Great!", "Excellent!", "Outstanding!", "Brilliant!", "Fantastic!", "Amazing!", "Wonderful!", "Perfect!", "Super!", "Smashing!", "Beautiful!", "Classic!", "Marvelous!", "Sensational!", "Stellar!", "Terrific!", "Premium!", "Crazy!", "Supreme!", "Royal!", "Gorgeous!", "Exquisite!", "Glorious!", "Impressive!", "Splendid!", "Epic!"
 		};
 	}
 
-	void victory(Boolean p1win, Collider c)
+	void victory(bool p1win, Collider c)
 	{
         #region achis
 		// Mode achievements are only granted for a singleplayer point won by player 1; each one is
@@ -96,7 +94,7 @@ public class HitZone : MonoBehaviour
 				PlayerPrefs.SetInt("a2", 1);
 				if (!Game.lowend && Social.localUser.authenticated)
                 {
-                    Social.ReportProgress("ttt_a2", 100, delegate(Boolean result) { });
+                    Social.ReportProgress("ttt_a2", 100, delegate(bool result) { });
                 }
 			}
 			if (Game.mod3)
@@ -104,7 +102,7 @@ public class HitZone : MonoBehaviour
 				PlayerPrefs.SetInt("a3", 1);
 				if (!Game.lowend && Social.localUser.authenticated)
 				{
-					Social.ReportProgress("ttt_a3", 100, delegate (Boolean result) { });
+					Social.ReportProgress("ttt_a3", 100, delegate (bool result) { });
 				}
 			}
 			if (Game.mod4)
@@ -112,7 +110,7 @@ public class HitZone : MonoBehaviour
 				PlayerPrefs.SetInt("a4", 1);
 				if (!Game.lowend && Social.localUser.authenticated)
 				{
-					Social.ReportProgress("ttt_a4", 100, delegate (Boolean result) { });
+					Social.ReportProgress("ttt_a4", 100, delegate (bool result) { });
 				}
 			}
 			if (Game.mod5)
@@ -120,7 +118,7 @@ public class HitZone : MonoBehaviour
 				PlayerPrefs.SetInt("a5", 1);
 				if (!Game.lowend && Social.localUser.authenticated)
 				{
-					Social.ReportProgress("ttt_a5", 100, delegate (Boolean result) { });
+					Social.ReportProgress("ttt_a5", 100, delegate (bool result) { });
 				}
 			}
 			if (Game.mod6)
@@ -128,7 +126,7 @@ public class HitZone : MonoBehaviour
 				PlayerPrefs.SetInt("a6", 1);
 				if (!Game.lowend && Social.localUser.authenticated)
 				{
-					Social.ReportProgress("ttt_a6", 100, delegate (Boolean result) { });
+					Social.ReportProgress("ttt_a6", 100, delegate (bool result) { });
 				}
 			}
 			if (Game.mod7)
@@ -136,7 +134,7 @@ public class HitZone : MonoBehaviour
 				PlayerPrefs.SetInt("a7", 1);
 				if (!Game.lowend && Social.localUser.authenticated)
 				{
-					Social.ReportProgress("ttt_a7", 100, delegate (Boolean result) { });
+					Social.ReportProgress("ttt_a7", 100, delegate (bool result) { });
 				}
 			}
 			if (Game.mod8)
@@ -144,7 +142,7 @@ public class HitZone : MonoBehaviour
 				PlayerPrefs.SetInt("a8", 1);
 				if (!Game.lowend && Social.localUser.authenticated)
 				{
-					Social.ReportProgress("ttt_a8", 100, delegate (Boolean result) { });
+					Social.ReportProgress("ttt_a8", 100, delegate (bool result) { });
 				}
 			}
 			if (Game.mod9)
@@ -152,7 +150,7 @@ public class HitZone : MonoBehaviour
 				PlayerPrefs.SetInt("a9", 1);
 				if (!Game.lowend && Social.localUser.authenticated)
 				{
-					Social.ReportProgress("ttt_a9", 100, delegate (Boolean result) { });
+					Social.ReportProgress("ttt_a9", 100, delegate (bool result) { });
 				}
 
 			}
@@ -161,7 +159,7 @@ public class HitZone : MonoBehaviour
 				PlayerPrefs.SetInt("a10", 1);
 				if (!Game.lowend && Social.localUser.authenticated)
 				{
-					Social.ReportProgress("ttt_a10", 100, delegate (Boolean result) { });
+					Social.ReportProgress("ttt_a10", 100, delegate (bool result) { });
 				}
 			}
 			if (Game.mod11)
@@ -169,7 +167,7 @@ public class HitZone : MonoBehaviour
 				PlayerPrefs.SetInt("a11", 1);
 				if (!Game.lowend && Social.localUser.authenticated)
 				{
-					Social.ReportProgress("ttt_a11", 100, delegate (Boolean result) { });
+					Social.ReportProgress("ttt_a11", 100, delegate (bool result) { });
 				}
 			}
 			if (Game.mod12)
@@ -177,7 +175,7 @@ public class HitZone : MonoBehaviour
 				PlayerPrefs.SetInt("a12", 1);
 				if (!Game.lowend && Social.localUser.authenticated) 
 				{
-					Social.ReportProgress("ttt_a12", 100, delegate(Boolean result) {});
+					Social.ReportProgress("ttt_a12", 100, delegate(bool result) {});
 				}
 			}
 		}
@@ -301,7 +299,7 @@ public class HitZone : MonoBehaviour
 				PlayerPrefs.SetInt("a13", 1);
 				if (!Game.lowend && Social.localUser.authenticated)
                 {
-                    Social.ReportProgress("ttt_a13", 100, delegate(Boolean result) { });
+                    Social.ReportProgress("ttt_a13", 100, delegate(bool result) { });
                 }
 				Lumos.Event("Flawless against AI");
 				kong.report("FlawlessWins", 1);
@@ -335,7 +333,7 @@ public class HitZone : MonoBehaviour
 			PlayerPrefs.SetInt("a14", 1);
 			if (!Game.lowend && Social.localUser.authenticated)
             {
-                Social.ReportProgress("ttt_a14", 100, delegate(Boolean result) { });
+                Social.ReportProgress("ttt_a14", 100, delegate(bool result) { });
             }
 		}
 		if (Game.singleplayer)
@@ -345,7 +343,7 @@ public class HitZone : MonoBehaviour
 				PlayerPrefs.SetInt("a1", 1);
 				if (!Game.lowend && Social.localUser.authenticated)
                 {
-                    Social.ReportProgress("ttt_a1", 100, delegate(Boolean result) { });
+                    Social.ReportProgress("ttt_a1", 100, delegate(bool result) { });
                 }
 			}
 			// Rewards a singleplayer win by the narrowest margin, 5 to 4.
@@ -354,7 +352,7 @@ public class HitZone : MonoBehaviour
 				PlayerPrefs.SetInt("a15", 1);
 				if (!Game.lowend && Social.localUser.authenticated)
                 {
-                    Social.ReportProgress("ttt_a15", 100, delegate(Boolean result) { });
+                    Social.ReportProgress("ttt_a15", 100, delegate(bool result) { });
                 }
 			}
 		}

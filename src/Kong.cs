@@ -1,6 +1,4 @@
-using System;
 using UnityEngine;
-using Random = UnityEngine.Random;
 
 /// <summary>
 /// Kongregate hook; isKongregate turns true only when OnKongregateAPILoaded is received.
@@ -8,12 +6,12 @@ using Random = UnityEngine.Random;
 public class Kong : MonoBehaviour
 {
 
-	public Boolean isKongregate;
+	public bool isKongregate;
 
 	/// <summary>
 	/// Submits the stat to the portal once its API has loaded; before that a report sends nothing.
 	/// </summary>
-	public void report(String name, System.Int32 amount)
+	public void report(string name, int amount)
 	{
 		if (isKongregate)
 		{

@@ -1,6 +1,4 @@
-using System;
 using UnityEngine;
-using Random = UnityEngine.Random;
 
 /// <summary>
 /// Tints lamp parts from one shared random color, picked lazily so all lamps in the scene match.
@@ -16,9 +14,9 @@ public class LampColor : MonoBehaviour
 		t = transform;
 		m = t.renderer.material;
 
-		Single brighten = 0.02f;
-		Single blueShift = 0.03f;
-		Single darken = 0.08f;
+		float brighten = 0.02f;
+		float blueShift = 0.03f;
+		float darken = 0.08f;
 		// White counts as unset, so the first lamp to start picks the color for all.
 		if (Game.rColor == Color.white)
 		{
@@ -28,11 +26,11 @@ public class LampColor : MonoBehaviour
 		Color transparentColor = new Color(baseColor.r, baseColor.g, baseColor.b, 0.13f);
 		// Computed but never applied, like transparentColor.
 		Color darkColor = Game.rColor + new Color(-darken / 2f, -darken / 2f, -darken);
-		Single shade = 0.15f;
+		float shade = 0.15f;
 		// Shade is 0.15 darker with a slight blue lift, e.g. base 0.5 gives r,g 0.35 and b 0.38;
 		// shadow goes 0.25 darker with double the lift.
 		Color shadeColor = new Color(baseColor.r - shade, baseColor.g - shade, baseColor.b - shade + blueShift, 1f);
-		Single shadow = 0.25f;
+		float shadow = 0.25f;
 		Color shadowColor = new Color(baseColor.r - shadow, baseColor.g - shadow, baseColor.b - shadow + blueShift * 2f, 1f);
 		// Sprites with any other name keep their color.
 		if (t.name == "Root" || t.name == "Wire")

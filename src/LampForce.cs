@@ -1,6 +1,4 @@
-using System;
 using UnityEngine;
-using Random = UnityEngine.Random;
 
 /// <summary>
 /// Gives the lamp one sideways impulse of up to 4 units either way when it spawns.
@@ -9,7 +7,7 @@ public class LampForce : MonoBehaviour
 {
 	void Start()
 	{
-		Single force = Random.Range(-4f, 4f);
+		float force = Random.Range(-4f, 4f);
 		transform.rigidbody.AddForce(Vector3.right * force, ForceMode.Impulse);
 		Debug.Log("asfsa");
 	}
