@@ -6,10 +6,6 @@ using UnityEngine;
 /// </summary>
 public class AudioManager : MonoBehaviour {
 
-	public AudioManager()
-	{
-	}
-
 	private static AudioSource[] audioSources;
 	
 	private static float m1vol = 0.67f;
@@ -173,7 +169,7 @@ public class AudioManager : MonoBehaviour {
 			audioSources[soundId].volume = 1f;
 			audioSources[soundId].pitch = 1f;
 			// Play's delay argument counts samples at 44.1 kHz, so 0.5 s becomes 22050.
-			audioSources[soundId].Play (((ulong)(sec*44100)));
+			audioSources[soundId].Play ((ulong)(sec*44100));
 		}
 	}
 
@@ -183,7 +179,7 @@ public class AudioManager : MonoBehaviour {
 		{      		
 			audioSources[soundId].volume = 1f;
 			audioSources[soundId].pitch = UnityEngine.Random.Range(1f-randomAmount,1f+randomAmount);
-			audioSources[soundId].Play(((ulong)(sec*44100)));
+			audioSources[soundId].Play((ulong)(sec*44100));
 		}
 	}
 
@@ -193,7 +189,7 @@ public class AudioManager : MonoBehaviour {
 		{      		
 			audioSources[soundId].volume = vol;
 			audioSources[soundId].pitch = UnityEngine.Random.Range(1f-randomAmount,1f+randomAmount);
-			audioSources[soundId].Play(((ulong)(sec*44100)));
+			audioSources[soundId].Play((ulong)(sec*44100));
 		}
 	}
 
@@ -284,7 +280,7 @@ public class AudioManager : MonoBehaviour {
 		{
 			audioSources[soundId].volume = 1f;
             audioSources[soundId].pitch = UnityEngine.Random.Range(1f - randomAmount, 1f + randomAmount) + pitchAmount;
-            audioSources[soundId].Play(((ulong)(sec * 44100)));
+            audioSources[soundId].Play((ulong)(sec * 44100));
 		}
 	}
 
@@ -294,7 +290,7 @@ public class AudioManager : MonoBehaviour {
 		{
 			audioSources[soundId].volume = vol;
 			audioSources[soundId].pitch = UnityEngine.Random.Range(1f - randomAmount, 1f + randomAmount) + pitchAmount;
-			audioSources[soundId].Play(((ulong)(sec * 44100)));
+			audioSources[soundId].Play((ulong)(sec * 44100));
 		}
 	}
 

@@ -88,7 +88,7 @@ public static void randomColor() {
  s = Random.Range(20.0f, 30.0f);
  v = Random.Range(60.0f, 80.0f);
  // Integer Random.Range excludes its maximum, so the hue is 190 to 199.
- rColor4 = new ColorHSV((float)Random.Range(190,200), s, v).ToColor();
+ rColor4 = new ColorHSV(Random.Range(190,200), s, v).ToColor();
  // Alpha is set after conversion, keeping the floor tint at 0.2.
  rColor4 = new Color(rColor4.r, rColor4.g, rColor4.b, 0.2f);
 }

@@ -166,11 +166,11 @@ public class Player : MonoBehaviour {
 		staminaMax = 3600f;
 		staminaMaxAi = 3600f;
 
-		staminaAdjuster = (float)(700);
-		staminaAdjuster2 = (float)(1200);
+		staminaAdjuster = 700f;
+		staminaAdjuster2 = 1200f;
 
-		staminaAdjusterX1 = (float)(-700);
-		staminaAdjusterX2 = (float)(-300);
+		staminaAdjusterX1 = -700f;
+		staminaAdjusterX2 = -300f;
 
 		// The AI stamina cap follows the score. It loses 700 when P2 leads by two or more, loses
 		// 300 when P2 leads by one, gains 1200 when P1 leads by two or more, and gains 700 when P1
