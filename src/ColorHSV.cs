@@ -2,13 +2,13 @@ using UnityEngine;
 
 /// <summary>
 /// Hue is in degrees [0, 360). Hue is -1 and saturation 0 for black or grey. Alpha is set only
-/// through randomize.
+/// through setValues.
 /// </summary>
 public class ColorHSV {
 	
 	private float h,s,v,a;
 	
-	public void randomize (float h, float s, float v, float a)
+	public void setValues (float h, float s, float v, float a)
 	{
 		this.h = h;
 		this.s = s;
@@ -21,7 +21,7 @@ public class ColorHSV {
 	/// </summary>
 	public ColorHSV(float h, float s, float v)
 	{
-		randomize(h, s / 100f, v / 100f, 1f);
+		setValues(h, s / 100f, v / 100f, 1f);
 	}
 	
 	public ColorHSV(Color color)

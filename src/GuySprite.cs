@@ -22,7 +22,7 @@ public class GuySprite : MonoBehaviour {
 		float particlePos2 = .7f;
 
 		if(p.name == "Guy1") {
-			float rgb = 40f;
+			float r = 40f;
 			float g = 170f;
 			float b = 255f;
 			
@@ -33,8 +33,8 @@ public class GuySprite : MonoBehaviour {
 			
 			// For Guy1 this is about (0.17, 0.68, 1.0); winnerColor below is about (0.06, 0.57,
 			// 0.93).
-			Color goodColor = new Color(rgb/255f+darkAmount3, g/255f+darkAmount3, b/255f, 1f);
-			Color winnerColor = new Color(rgb/255f-darkAmount, g/255f-darkAmount, b/255f-darkAmount+darkAmount4, 1f);
+			Color goodColor = new Color(r/255f+darkAmount3, g/255f+darkAmount3, b/255f, 1f);
+			Color winnerColor = new Color(r/255f-darkAmount, g/255f-darkAmount, b/255f-darkAmount+darkAmount4, 1f);
 			Color shadowColor = new Color(0/255f, 99/255f, 163/255f, 1f);
 
 			// Every child except Particle1 and Particle2 needs a tk2dSprite here; the body-part
@@ -81,7 +81,7 @@ public class GuySprite : MonoBehaviour {
 			}
 			
 		} else if(p.name == "Guy2") {
-			float rgb = 255f;
+			float r = 255f;
 			float g = 100f;
 			float b = 0f;
 			
@@ -90,8 +90,8 @@ public class GuySprite : MonoBehaviour {
 			float darkAmount3 = .03f;
 			float darkAmount4 = .02f;
 			
-			Color goodColor = new Color(rgb/255f+darkAmount3, g/255f+darkAmount3, b/255f, 1f);
-			Color winnerColor = new Color(rgb/255f-darkAmount, g/255f-darkAmount, b/255f-darkAmount+darkAmount4, 1f);
+			Color goodColor = new Color(r/255f+darkAmount3, g/255f+darkAmount3, b/255f, 1f);
+			Color winnerColor = new Color(r/255f-darkAmount, g/255f-darkAmount, b/255f-darkAmount+darkAmount4, 1f);
 			Color shadowColor = new Color(175/255f, 59/255f, 0/255f, 1f);
 			
 			// Same layout as Guy1 with every z offset negated, so the two players' layers stack in

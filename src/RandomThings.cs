@@ -146,17 +146,17 @@ public class RandomThings : MonoBehaviour {
 				total++;
 				Game.mod7 = true;
 			} else if ((p3 < 0.27f && total < maxTotal)) {
-				Transform head3 = t.FindChild("Guy1").transform.FindChild("Head");
-				Destroy(head3.gameObject);
-				Transform head4 = t.FindChild("Guy2").transform.FindChild("Head");
-				Destroy(head4.gameObject);
+				Transform head1 = t.FindChild("Guy1").transform.FindChild("Head");
+				Destroy(head1.gameObject);
+				Transform head2 = t.FindChild("Guy2").transform.FindChild("Head");
+				Destroy(head2.gameObject);
 				addText("No heads");
 				total++;
 				Game.mod8 = true;
 			}
 			if ((Random.value < 0.25f && total < maxTotal)) {
-				Transform legs3 = t.FindChild("Board").transform.FindChild("Legs1");
-				legs3.gameObject.SetActiveRecursively(false);
+				Transform legs1 = t.FindChild("Board").transform.FindChild("Legs1");
+				legs1.gameObject.SetActiveRecursively(false);
 				addText("Plank");
 				total++;
 				Game.mod9 = true;
