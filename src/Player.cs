@@ -183,8 +183,6 @@ public class Player : MonoBehaviour {
 			staminaMaxAi += staminaAdjuster2;
 		}else if(Game.p2wins < Game.p1wins){
 			staminaMaxAi += staminaAdjuster;
-		}else{
-			staminaMaxAi = staminaMaxAi;
 		}
 
 		if(PlayerPrefs.GetInt("hardaiOn") == 1){
